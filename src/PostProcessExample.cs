@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class PostProcessExample : MonoBehaviour {
+	
+	public Material PostProcessMat;
+		
+	void Awake () {	
+		// Without a material the component disables itself, so OnRenderImage does not run.
+		if(PostProcessMat == null) {
+			enabled = false;
+		}	
+		else {
+			PostProcessMat.mainTexture = PostProcessMat.mainTexture;
+		}
+	}
+	
+	void OnRenderImage (RenderTexture src, RenderTexture dest) {
+		Graphics.Blit (src, dest,PostProcessMat);
+	}
+}
