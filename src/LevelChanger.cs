@@ -7,7 +7,7 @@ public class LevelChanger : MonoBehaviour {
     
 	private int levelToLoad;
 
-	public void FadeToLevel (int levelindex, bool useLoadingscreen)
+	public void FadeToLevel (int levelindex, bool useLoadingscreen = true)
     {
         // The index is kept in both places; the loading-screen path loads scene 3 first, the short
         // path loads levelToLoad directly.
