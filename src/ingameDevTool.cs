@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using CompleteProject;
 
 /// <summary>
 /// Hidden tuning menu toggled with F12; its panel is the first child of this object.
@@ -59,13 +60,31 @@ public class ingameDevTool : MonoBehaviour
 
     public void UpdateMenu()
     {
-
-
+        editingPlayer = activePlayers.value;
+        PlayerShooting shooting = GameObject.Find("Player" + (editingPlayer + 1)).transform.GetChild(1).GetComponent<PlayerShooting>();
+        ArenaEvents events = GameObject.Find("EventSpawner").GetComponent<ArenaEvents>();
+        CooldownSpell1.text = shooting.Spell1Cooldown.ToString();
+        CooldownSpell2.text = shooting.Spell2Cooldown.ToString();
+        CooldownSpell3.text = shooting.Spell3Cooldown.ToString();
+        Spell1.value = SpellList.IndexOf(shooting.Spell1Prefab);
+        Spell2.value = SpellList.IndexOf(shooting.Spell2Prefab);
+        Spell3.value = SpellList.IndexOf(shooting.Spell3Prefab);
+        ArenaEventLengh.text = events.timeactive.ToString();
+        ArenaEventCooldown.text = events.cooldown.ToString();
     }
 
     public void ApplySetting()
     {
-  	
+        PlayerShooting shooting = GameObject.Find("Player" + (editingPlayer + 1)).transform.GetChild(1).GetComponent<PlayerShooting>();
+        ArenaEvents events = GameObject.Find("EventSpawner").GetComponent<ArenaEvents>();
+        shooting.Spell1Cooldown = float.Parse(CooldownSpell1.text);
+        shooting.Spell2Cooldown = float.Parse(CooldownSpell2.text);
+        shooting.Spell3Cooldown = float.Parse(CooldownSpell3.text);
+        shooting.Spell1Prefab = SpellList[Spell1.value];
+        shooting.Spell2Prefab = SpellList[Spell2.value];
+        shooting.Spell3Prefab = SpellList[Spell3.value];
+        events.timeactive = float.Parse(ArenaEventLengh.text);
+        events.cooldown = float.Parse(ArenaEventCooldown.text);
     }
 
 

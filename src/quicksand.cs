@@ -13,7 +13,7 @@ public class quicksand : MonoBehaviour
             Vector3 forceDirection = (other.transform.position - transform.position) * -1;
             other.GetComponent<Rigidbody>().AddForce(forceDirection.normalized * pullforce);
             // Divides by the distance, so the spin gets faster nearer the center.
-            other.transform.RotateAround(transform.position.normalized, Vector3.up, rotation / -forceDirection.magnitude);
+            other.transform.RotateAround(transform.position, Vector3.up, rotation / -forceDirection.magnitude);
         }
     }
 }

@@ -62,6 +62,7 @@ namespace CompleteProject
             transform.position = startPos;
             currentHealth = startingHealth;
             Body.SetActive(true);
+            doonce = true;
         }
     }
 }

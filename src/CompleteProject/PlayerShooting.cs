@@ -245,6 +245,11 @@ namespace CompleteProject
             {
                 ObjectCreated.GetComponent<Waterbomb>().source = gameObject.transform.parent;
             }
+            if (ObjectCreated.GetComponent<ShadowStep>())
+            {
+                ObjectCreated.GetComponent<ShadowStep>().owner = gameObject.transform.parent;
+                ObjectCreated.GetComponent<ShadowStep>().PlayerNumber = PlayerNumber;
+            }
         }
 
         void Spell4()

@@ -62,8 +62,8 @@ namespace UnityEngine
                 Time.deltaTime = frameDelta;
                 DestroyDue();
             }
-            MouseOver();
             StartPending();
+            MouseOver();
             foreach (var b in Running()) Invoke(b, "Update");
             RunCoroutines(false);
             Animator.HostFrame();
@@ -75,8 +75,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var o in objects) o.destroyed = true;
-            objects.Clear();
+            foreach (var o in objects.ToArray()) Erase(o);
             coroutines.Clear();
             destroys.Clear();
             Scenes.Clear();

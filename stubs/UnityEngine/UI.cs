@@ -64,10 +64,16 @@ namespace UnityEngine.UI
         }
 
         public List<OptionData> options = new List<OptionData>();
-        public int value;
+        [SerializeField] int m_Value;
         public Text captionText;
 
-        public void ClearOptions() { options.Clear(); value = 0; }
+        public int value
+        {
+            get => m_Value;
+            set => m_Value = System.Math.Max(0, System.Math.Min(value, options.Count - 1));
+        }
+
+        public void ClearOptions() { options.Clear(); m_Value = 0; }
 
         public void AddOptions(List<string> names)
         {
@@ -76,8 +82,7 @@ namespace UnityEngine.UI
 
         public void RefreshShownValue()
         {
-            if (value >= options.Count) value = options.Count - 1;
-            if (value < 0) value = 0;
+            value = m_Value;
             if (captionText != null) captionText.text = options.Count > 0 ? options[value].text : "";
         }
     }
