@@ -65,11 +65,10 @@ public class TeleporterEvent : MonoBehaviour
             temppositions.Add(GameObject.Find("Player" + (i+1)).transform.position);
         }
 
-        // Indexes newPosition by every player, so it matches only when all Static.Players players
-        // are alive. Values are 1-based player numbers, hence the minus one.
-        for (int i = 0; i < Static.Players; i++)
+        // Moves only the living players. Values are 1-based player numbers, hence the minus one.
+        for (int i = 0; i < possiblePositions.Count; i++)
         {
-            GameObject.Find("Player" + (i + 1)).transform.position = temppositions[newPosition[i] - 1];
+            GameObject.Find("Player" + possiblePositions[i]).transform.position = temppositions[newPosition[i] - 1];
             Debug.Log("could do that (times) " + i + 1);
         }
     }
@@ -87,9 +86,9 @@ public class TeleporterEvent : MonoBehaviour
 
     void TeleportVFX()
     {
-        for (int i = 0; i < Static.Players; i++)
+        for (int i = 0; i < possiblePositions.Count; i++)
         {
-            GameObject teleporter = Instantiate(particles, GameObject.Find("Player" + (i+1)).transform);
+            GameObject teleporter = Instantiate(particles, GameObject.Find("Player" + possiblePositions[i]).transform);
             teleporter.transform.localPosition = new Vector3(0, 0, 0);
 
             Color chosenColor;

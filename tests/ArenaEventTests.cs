@@ -104,20 +104,30 @@ public class ArenaEventTests : EngineTest
     }
 
     [Fact]
-    public void TeleporterColoursEachPlayerThenMovesThemOnePlaceOn()
+    public void TeleporterColoursEachLivingPlayerThenMovesThemOnePlaceOn()
     {
         Static.ColorName = new List<string> { "Amethyst", "Ruby", "Citrine", "Gold" };
         LoadArena();
-        var before = Enumerable.Range(1, 4).Select(i => Player(i).transform.position).ToList();
+        List<Vector3> Places() => Enumerable.Range(1, 4).Select(i => Player(i).transform.position).ToList();
+        var before = Places();
         Host.Run(6.2f);
         var tp = GameObject.Find("Teleporter(Clone)");
         var c = tp.GetComponent<TeleporterEvent>().color;
-        int[] from = { 3, 2, 0, 4 };
-        for (int i = 0; i < 4; i++)
-            Assert.Equal(new[] { c[from[i]], c[from[i]] }, Player(i + 1).GetComponentsInChildren<ParticleSystem>().Skip(1).Select(p => p.startColor));
+        void Effects(int[] from) { for (int i = 0; i < 4; i++)
+            Assert.Equal(from[i] < 0 ? new Color[0] : new[] { c[from[i]], c[from[i]] }, Player(i + 1).GetComponentsInChildren<ParticleSystem>().Skip(1).Select(p => p.startColor)); }
+        Effects(new[] { 3, 2, 0, 4 });
         Host.Run(3f);
         Assert.True(tp.GetComponent<AudioSource>().isPlaying);
         for (int i = 0; i < 4; i++) Assert.Equal(before[(i + 1) % 4], Player(i + 1).transform.position);
+
+        Player(2).GetComponent<PlayerHealth>().currentHealth = 0;
+        Host.Run(4f);
+        before = Places();
+        Object.Instantiate(tp);
+        Host.Run(0.1f);
+        Effects(new[] { 2, -1, 0, 4 });
+        Host.Run(3f);
+        Assert.Equal(new[] { before[2], before[1], before[3], before[0] }, Places());
     }
 
     [Fact]

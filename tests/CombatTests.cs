@@ -225,11 +225,11 @@ public class CombatTests : EngineTest
         var prefab = S.Waterbomb();
         var bomb = prefab.GetComponent<Waterbomb>(); bomb.Speed = 0; bomb.knockbackforce = 1;
         Put(1, -1, 0); Put(2, 1, 0);
-        Shoot<Waterbomb>(prefab, 0, 0, Vector3.forward).source = Player(2).transform;
+        Shoot<Waterbomb>(prefab, 0, 0, Vector3.forward).source = Player(1).transform;
         Host.Run(0.45f);
-        Assert.True(Hp(1) == 90 && Hp(2) == 100 && Body(1).velocity.x < 0);
+        Assert.True(Hp(1) == 100 && Hp(2) == 90 && Body(2).velocity.x > 0);
         Host.Run(1.2f);
-        Assert.True(Hp(1) == 70 && Hp(2) == 80 && Hp(3) == 100);
+        Assert.True(Hp(1) == 80 && Hp(2) == 70 && Hp(3) == 100);
         Assert.Null(Find<Waterbomb>());
     }
 

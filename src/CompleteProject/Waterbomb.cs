@@ -68,11 +68,9 @@ namespace CompleteProject
             Collider[] hitColliders = Physics.OverlapSphere(center, radius); 
             for (int i = 0; i < hitColliders.Length; i++)
             {
-                // Finding the source ends the whole blast, so players later in the array are
-                // skipped as well.
                 if (source == hitColliders[i].transform)
                 {
-                    return;
+                    continue;
                 }
                 if (hitColliders[i].GetComponent<Rigidbody>() && hitColliders[i].CompareTag("Player"))
                 {
