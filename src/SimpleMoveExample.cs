@@ -20,7 +20,7 @@ public class SimpleMoveExample : MonoBehaviour
 	{
 		// Moves a Time.deltaTime times Speed fraction of the remaining gap each frame, easing into
 		// the target.
-		transform.position = Vector3.Slerp(m_previous, m_target, Time.deltaTime * Speed);
+		transform.position = Vector3.Lerp(m_previous, m_target, Time.deltaTime * Speed);
 		m_previous = transform.position;
 	
 		if(Vector3.Distance(m_target, transform.position) < 0.1f)

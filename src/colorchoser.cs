@@ -178,13 +178,13 @@ public class colorchoser : MonoBehaviour
         // back to exactly 0.
         if ((Input.GetAxis("Horizontal1") > 0) && !buttonpressed1)
         {
-                ColorPlayerRightBtn(1);
+                ColorPlayerRightBtn(0);
                 buttonpressed1 = true;
         }
 
         if ((Input.GetAxis("Horizontal1") < 0) && !buttonpressed1)
         {
-            ColorPlayerLeftBtn(1);
+            ColorPlayerLeftBtn(0);
             buttonpressed1 = true;
         }
 
@@ -200,12 +200,12 @@ public class colorchoser : MonoBehaviour
 
         if ((InputManager.Devices[0].LeftStickX > 0) && !buttonpressed2)
         {
-            ColorPlayerRightBtn(2);
+            ColorPlayerRightBtn(1);
             buttonpressed2 = true;
         }
         if ((InputManager.Devices[0].LeftStickX < 0) && !buttonpressed2)
         {
-            ColorPlayerLeftBtn(2);
+            ColorPlayerLeftBtn(1);
             buttonpressed2 = true;
         }
 
@@ -217,13 +217,13 @@ public class colorchoser : MonoBehaviour
 
         if ((Input.GetAxis("Horizontal3") > 0) && !buttonpressed3)
         {
-            ColorPlayerRightBtn(3);
+            ColorPlayerRightBtn(2);
             buttonpressed3 = true;
         }
         if ((Input.GetAxis("Horizontal3") < 0) && !buttonpressed3)
         {
 
-            ColorPlayerLeftBtn(3);
+            ColorPlayerLeftBtn(2);
             buttonpressed3 = true;
         }
         if (buttonpressed3 && (Input.GetAxis("Horizontal3") == 0))
@@ -233,12 +233,12 @@ public class colorchoser : MonoBehaviour
 
         if ((Input.GetAxis("Horizontal4") > 0) && !buttonpressed4)
         {
-            ColorPlayerRightBtn(4);
+            ColorPlayerRightBtn(3);
             buttonpressed4 = true;
         }
         if ((Input.GetAxis("Horizontal4") < 0) && !buttonpressed4)
         {
-            ColorPlayerLeftBtn(4);
+            ColorPlayerLeftBtn(3);
             buttonpressed4 = true;
         }
         if (buttonpressed4 && (Input.GetAxis("Horizontal4") == 0))

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -18,6 +19,10 @@ public class waitingRoom : MonoBehaviour
     /// Only the master client keeps this count. The host counts itself as ready.
     /// </summary>
     private int readyPlayers;
+    /// <summary>
+    /// The IDs of the guests counted as ready.
+    /// </summary>
+    private List<int> readyIDs = new List<int>();
 
 
     // Use this for initialization
@@ -53,11 +58,10 @@ public class waitingRoom : MonoBehaviour
     {
         listplayers();
 
-        // If Start was enabled, the leaver was counted as ready, so the count drops by one before
-        // the recheck.
-        if (startButton.GetComponent<Button>().interactable)
+        // A leaver who was counted as ready drops out of the count before the recheck.
+        if (readyIDs.Contains(otherPlayer.ID))
         {
-            UnreadyPlayerRPC();
+            UnreadyPlayerRPC(otherPlayer.ID);
         }
         GetComponent<PhotonView>().RPC("checkifReady", PhotonTargets.MasterClient);
     }
@@ -117,25 +121,27 @@ public class waitingRoom : MonoBehaviour
     {
         // The ready count lives on the master, so the change is sent there while the local buttons
         // swap at once.
-        GetComponent<PhotonView>().RPC("UnreadyPlayerRPC", PhotonTargets.MasterClient);
+        GetComponent<PhotonView>().RPC("UnreadyPlayerRPC", PhotonTargets.MasterClient, PhotonNetwork.player.ID);
         readyButton.gameObject.SetActive(true);
         unreadyButton.gameObject.SetActive(false);
     }
     public void ReadyPlayer()
     {
-        GetComponent<PhotonView>().RPC("ReadyPlayerRPC", PhotonTargets.MasterClient);
+        GetComponent<PhotonView>().RPC("ReadyPlayerRPC", PhotonTargets.MasterClient, PhotonNetwork.player.ID);
         readyButton.gameObject.SetActive(false);
         unreadyButton.gameObject.SetActive(true);
     }
 
-    [PunRPC] void UnreadyPlayerRPC()
+    [PunRPC] void UnreadyPlayerRPC(int playerID)
     {
+        readyIDs.Remove(playerID);
         readyPlayers--;
         checkifReady();
     }
     [PunRPC]
-    public void ReadyPlayerRPC()
+    public void ReadyPlayerRPC(int playerID)
     {
+        readyIDs.Add(playerID);
         readyPlayers++;
         checkifReady();
     }

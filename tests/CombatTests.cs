@@ -140,6 +140,7 @@ public class CombatTests : EngineTest
         Pad.LeftTrigger.SetValue(1);
         Host.Frame();
         Assert.True(Shield(2).GetComponent<BoxCollider>().enabled && Body(2).velocity.magnitude < 1);
+        Gun(2).stunned = true;
         Pad.LeftTrigger.SetValue(0);
         Host.Frame();
         Assert.False(Shield(2).GetComponent<BoxCollider>().enabled);
@@ -173,6 +174,7 @@ public class CombatTests : EngineTest
         Host.Run(0.7f);
         Assert.True(Move(1).speed == 0 && Gun(1).stunned);
         Assert.False(shield.GetComponent<BoxCollider>().enabled || look.enabled);
+        shield.ShieldHP = 2; shield.Dash();
         Host.Run(1f);
         Assert.True(shield.ShieldHP == 1 && Move(1).speed == 6 && !Gun(1).stunned);
     }
@@ -250,8 +252,8 @@ public class CombatTests : EngineTest
         var core = Shoot<BlackHole>(prefab, -6, -4, Vector3.forward).transform.GetChild(0).gameObject;
         Object.Destroy(core.GetComponent<projectilesKillzone>());
         core.AddComponent<BlackHoleSelfdestruct>().killparent = core.transform.parent.gameObject;
-        Host.Run(0.1f);
-        Assert.True(Hp(3) < 95);
+        Host.Run(1.1f);
+        Assert.True(Hp(3) == 95);
         hole.transform.position = new Vector3(0, 0, 12.4f);
         core.transform.parent.position = new Vector3(0, 0, -12.4f);
         Host.Run(0.05f);
@@ -289,11 +291,13 @@ public class CombatTests : EngineTest
         spell.Damage = 10; spell.TravelSpeed = 6; spell.knockbackforce = 2; spell.TimeAlive = 1; spell.CanBeReflected = true;
         var ball = Shoot<Ball_Lightning>(prefab, 3, 4, Vector3.right);
         spell.CanBeReflected = false;
-        var plain = Shoot<Ball_Lightning>(prefab, 0, -8, Vector3.right);
+        var plain = Shoot<Ball_Lightning>(prefab, 12, -8, Vector3.right);
         Host.Run(0.5f);
         Assert.True(ball.CompareTag("Spell") && !plain.CompareTag("Spell"));
         Assert.True(Hp(2) == 90 && Body(2).velocity.x > 0);
-        Host.Run(0.6f);
+        Host.Run(0.3f);
+        Assert.True(plain == null && ball != null);
+        Host.Run(0.3f);
         Assert.True(ball == null);
     }
 }

@@ -82,15 +82,17 @@ public class MatchTests : EngineTest
         Input.SetAxis("Horizontal1", 1);
         pad.LeftStickX.SetValue(-0.5f);
         Input.SetAxis("Horizontal3", -1);
+        Input.SetAxis("Horizontal4", 1);
         Host.Run(0.1f);
-        AssertSkin(c, 1, 2);
+        AssertSkin(c, 0, 0);
+        AssertSkin(c, 1, 0);
         AssertSkin(c, 2, 1);
-        AssertSkin(c, 3, 3);
+        AssertSkin(c, 3, 1);
         Input.SetAxis("Horizontal1", 0);
         Host.Frame();
         Input.SetAxis("Horizontal1", -1);
         Host.Frame();
-        AssertSkin(c, 1, 1);
+        AssertSkin(c, 0, 3);
 
         Static.Tutorial = true;
         c.StartGame(S.Arena);

@@ -55,7 +55,7 @@ public class OnlineTests : EngineTest
         new GameObject("Spawner").AddComponent<PlayerSpawnerOnline>().PlayerPrefab = p;
     };
 
-    void Rpc(string method) => PhotonServer.Rpc(wait.GetComponent<PhotonView>(), method);
+    void Rpc(string method, int id) => PhotonServer.Rpc(wait.GetComponent<PhotonView>(), method, id);
     bool CanStart => wait.startButton.interactable;
     string[] Entries() => wait.transform.GetChild(5).Cast<Transform>().Select(t => t.name + t.GetChild(2).gameObject.activeSelf).ToArray();
     string Shown() => string.Concat(new[] { wait.startButton, wait.readyButton, wait.unreadyButton }.Where(b => b.gameObject.activeSelf).Select(b => b.name));
@@ -101,7 +101,7 @@ public class OnlineTests : EngineTest
         CreateDen();
         Assert.Equal("Start", Shown());
         PhotonServer.JoinLocalRoom("Bob");
-        Rpc("ReadyPlayerRPC");
+        Rpc("ReadyPlayerRPC", 2);
         Assert.True(CanStart);
 
         wait.StartGameRPC();
@@ -116,16 +116,16 @@ public class OnlineTests : EngineTest
         CreateDen();
         PhotonServer.JoinLocalRoom("Bob");
         PhotonServer.JoinLocalRoom("Cat");
-        Rpc("ReadyPlayerRPC");
-        Rpc("ReadyPlayerRPC");
+        Rpc("ReadyPlayerRPC", 2);
+        Rpc("ReadyPlayerRPC", 3);
         Assert.True(CanStart);
         PhotonServer.JoinLocalRoom("Dan");
         Assert.False(CanStart);
+        PhotonServer.LeaveLocalRoom("Cat");
+        Assert.False(CanStart);
         PhotonServer.LeaveLocalRoom("Dan");
         Assert.True(CanStart);
-        PhotonServer.LeaveLocalRoom("Cat");
-        Assert.True(CanStart);
-        Rpc("UnreadyPlayerRPC");
+        Rpc("UnreadyPlayerRPC", 2);
         Assert.False(CanStart);
     }
 

@@ -36,10 +36,10 @@ namespace CompleteProject
             if (!other.CompareTag("Player"))
             {
                 // Contact with anything that is not a player is switched off for this pair, so the
-                // ball keeps flying through it.
+                // ball keeps flying through it unless it is a border, or a wall with killOnWalls.
                 Physics.IgnoreCollision(other.GetComponent<Collider>(), this.GetComponent<SphereCollider>());
             }
-            else if (other.CompareTag("Player"))
+            if (other.CompareTag("Player"))
             {
                 other.GetComponent<PlayerHealth>().currentHealth -= Damage;
                 // Distance is not normalized, so knockback grows with how far apart the centres

@@ -48,8 +48,7 @@ namespace CompleteProject
             {
                 if ((other.CompareTag("Obstacle") && killOnWalls) || other.CompareTag("Border"))
                 {
-                    GetComponent<AudioSource>().clip = destroySound;
-                    GetComponent<AudioSource>().Play();
+                    AudioSource.PlayClipAtPoint(destroySound, transform.position);
                     Destroy(gameObject);
                 }
             }
@@ -58,8 +57,7 @@ namespace CompleteProject
         IEnumerator KillObject()
         {
             yield return new WaitForSeconds(TimeAlive);
-            GetComponent<AudioSource>().clip = destroySound;
-            GetComponent<AudioSource>().Play();
+            AudioSource.PlayClipAtPoint(destroySound, transform.position);
             Destroy(gameObject);
         }
     }

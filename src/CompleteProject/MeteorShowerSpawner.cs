@@ -23,7 +23,7 @@ namespace CompleteProject
                 newMet.GetComponent<meteorcolision>().Damage = Damage;
                 // X falls within -14 to 15 and Z within -9 to 5, because integer Random.Range
                 // leaves out its upper bound. Meteors always start at height 25.
-                newMet.transform.position = new Vector3(Random.Range(-14, 16), 25, Random.Range(6, -10));
+                newMet.transform.position = new Vector3(Random.Range(-14, 16), 25, Random.Range(-9, 6));
             }
         }
     }

@@ -168,7 +168,7 @@ namespace CompleteProject
 
                     if (Time.timeScale != 0)
                     {
-                        if (timerSpell2 >= Spell2Cooldown && !stunned)
+                        if (timerSpell2 >= Spell2Cooldown && canCast && !stunned)
                         {
                             anim.SetTrigger("Shield_Trigger");
                             Spell2();
@@ -179,7 +179,7 @@ namespace CompleteProject
 
                 if (gamepad.LeftTrigger.WasReleased)
                 {
-                    if (Time.timeScale != 0 && canCast && !stunned)
+                    if (Time.timeScale != 0)
                     {
                         timerSpell2 = 0;                        
                         destroyShield();

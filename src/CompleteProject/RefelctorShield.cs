@@ -100,8 +100,8 @@ namespace CompleteProject
         {
             stunparticle.Play();
             // Speed is stored so it can be restored after the stun; a second stun before the first
-            // ends would store 0.
-            tempSpeed = GetComponentInParent<PlayerMovement>().speed;
+            // ends keeps the speed stored by the first.
+            if (!gunBarrelEnd.GetComponent<PlayerShooting>().stunned) tempSpeed = GetComponentInParent<PlayerMovement>().speed;
             GetComponentInParent<PlayerMovement>().speed = 0;
             gunBarrelEnd.GetComponent<PlayerShooting>().stunned = true;
             GetComponent<MeshRenderer>().enabled = false;

@@ -52,18 +52,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
-        // Direction turns spherically, length changes linearly; t is clamped to 0..1.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float la = a.magnitude, lb = b.magnitude;
-            if (la * lb < 1E-10f) return Lerp(a, b, t);
-            Vector3 axis = Cross(a, b);
-            if (axis.sqrMagnitude < 1E-10f) axis = Cross(a, Mathf.Abs(a.x) < Mathf.Abs(a.y) ? right : up);
-            float angle = (float)Math.Acos(Mathf.Clamp(Dot(a, b) / (la * lb), -1, 1)) * Mathf.Rad2Deg;
-            return Quaternion.AngleAxis(angle * t, axis) * (a / la) * (la + (lb - la) * t);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);

@@ -293,6 +293,15 @@ namespace UnityEngine
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
+
+        // Plays the clip from a new object at that point, so the sound outlives its caller.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var one = new GameObject("One shot audio").AddComponent<AudioSource>();
+            one.transform.position = position;
+            one.clip = clip;
+            one.Play();
+        }
     }
 }
 
